@@ -122,7 +122,8 @@ namespace UnityEngine {
     }
 
     public class CanvasGroup : Component {
-        public float alpha;
+        float value;
+        public float alpha { get { return value; } set { this.value = Math.Clamp(value, 0f, 1f); } }
     }
 
     public class AudioSource : Component {
