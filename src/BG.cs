@@ -13,12 +13,12 @@ public class BG : MonoBehaviour {
     void Update () {
         if (movingDown > 0) {
             movingDown -= Time.deltaTime;
-            transform.Translate(0, -500 * Time.deltaTime, 0);
+            transform.Translate(0, -500 * (Time.deltaTime + Mathf.Min(movingDown, 0)), 0);
         }
 
         if (movingUp > 0) {
             movingUp -= Time.deltaTime;
-            transform.Translate(0, 500 * Time.deltaTime, 0);
+            transform.Translate(0, 500 * (Time.deltaTime + Mathf.Min(movingUp, 0)), 0);
         }
 
         float px = Player.p.transform.position.x;

@@ -159,6 +159,9 @@ namespace UnityEngine {
         public static float Abs(float f) {
             return Math.Abs(f);
         }
+        public static float Min(float a, float b) {
+            return Math.Min(a, b);
+        }
     }
 
     public static class Random {
