@@ -29,13 +29,12 @@ namespace UnityEngine {
     }
 
     public struct Color {
-        public float r, g, b, a;
+        public float r, g, b;
 
         public Color(float r, float g, float b) {
             this.r = r;
             this.g = g;
             this.b = b;
-            a = 1f;
         }
     }
 
@@ -159,6 +158,7 @@ namespace UnityEngine {
         public static float Abs(float f) {
             return Math.Abs(f);
         }
+
         public static float Min(float a, float b) {
             return Math.Min(a, b);
         }
