@@ -134,7 +134,7 @@ public class GameController : MonoBehaviour {
             float top = Player.p.Positivity + 8f;
             float greyC = (115f / 255f) * ((8f + top) / 8f);
             cam.backgroundColor = new Color(greyC, greyC, greyC);
-        };
+        }
 
         if (Player.p.Positivity < -18f) {
             gameoverCG.gameObject.SetActive(true);
